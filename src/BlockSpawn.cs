@@ -23,7 +23,7 @@ public class BlockSpawn : MonoBehaviour {
 
         for (int i = 0; i < poolSize; i++)
         {
-            if (GameController.celebrationMode == GameController.CELEBRATION_MODES.NONE)
+            if (GameController.celebrationMode == GameController.CELEBRATIONMODE.NO)
             {
                 objects[i] = (GameObject)Instantiate(blockPrefab, GameController.instance.poolPosition, Quaternion.identity);
             }

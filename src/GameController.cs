@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -142,6 +141,7 @@ public class GameController : Singleton<GameController>
         _foodSpawn.SendMessage("StartSpawn");
         _simpleBox.SendMessage("StartSpawn");
         _blockSpawn.SendMessage("StartSpawn");
+        _boosterSpawn.SendMessage("StartSpawn");
 
         if (celebrationMode == CELEBRATIONMODE.YES) _celebrationBG.SendMessage("StartSpawn");
     }

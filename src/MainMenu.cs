@@ -188,9 +188,9 @@ public class MainMenu : Singleton<MainMenu>
         }
         else
         {
-            SoundController._SC.PlayButtonTap();
             soundButton.sprite = SoundOn;
             MyUtils.SetBool(MyConstants.SOUND_ON, true);
+            SoundController._SC.PlayButtonTap();
         }
     }
 }

@@ -63,9 +63,9 @@ public class PausePanel : MonoBehaviour {
         }
         else
         {
-            SoundController._SC.PlayButtonTap();
             soundButton.sprite = SoundOn;
             MyUtils.SetBool(MyConstants.SOUND_ON, true);
+            SoundController._SC.PlayButtonTap();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ConsoliTools.Objects;
 using JetBrains.Annotations;
 
 
@@ -34,7 +33,7 @@ public class SimpleBlock : MonoBehaviour
 
         for (int i = 0; i < poolSize; i++)
         {
-            if (GameController.celebrationMode == GameController.CELEB_MODE.OFF)
+            if (GameController.celebrationMode == GameController.CELEBRATIONMODE.NO)
             {
                 simpleBoxes[i] = (GameObject)Instantiate(simpleBlock, GameController.instance.poolPosition, Quaternion.identity);
 

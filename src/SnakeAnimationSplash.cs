@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The snake picture on the main menu.
+/// </summary>
+public class SnakeAnimationSplash : MonoBehaviour
+{
+    public void ChangeSnakeColor()
+    {
+        GetComponent<SpriteRenderer>().sprite = ColorManager.instance.ColorModeColors[SnakeMovement.colorNo];
+    }
+}
