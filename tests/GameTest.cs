@@ -54,6 +54,31 @@ public abstract class GameTest
     /// <summary>Holds the pointer over the lane at world x.</summary>
     protected static void Steer(float x) => Host.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, 0, 0)).x, 960, true);
 
+    /// <summary>The five blocks of the spawned row at height y.</summary>
+    protected static Blocks[] Row(float y)
+    {
+        Transform spawn = Find("BlockSpawn").transform;
+        for (int i = 0; i < spawn.childCount; i++)
+        {
+            Transform row = spawn.GetChild(i);
+            if (row.localPosition.y == y) return Enumerable.Range(0, 5).Select(b => row.GetChild(b).GetComponent<Blocks>()).ToArray();
+        }
+        return null;
+    }
+
+    protected static GameObject[] Children(string spawner)
+    {
+        Transform spawn = Find(spawner).transform;
+        return Enumerable.Range(0, spawn.childCount).Select(i => spawn.GetChild(i).gameObject).ToArray();
+    }
+
+    /// <summary>Puts a spawned item in the head's path, just ahead of it.</summary>
+    protected static GameObject Ahead(GameObject item)
+    {
+        item.transform.position = Head.position + new Vector3(0, 1, 0);
+        return item;
+    }
+
     /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
     protected static bool RunUntil(Func<bool> condition, float seconds = 20)
     {
