@@ -150,7 +150,7 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(string methodName)
-            => StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Host.AnyInstance).Invoke(this, null));
+            => StartCoroutine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null));
     }
 
     public sealed class Coroutine
