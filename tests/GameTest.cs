@@ -79,6 +79,19 @@ public abstract class GameTest
         return item;
     }
 
+    /// <summary>Strips the snake to its head and runs it into the rightmost block until the game ends.</summary>
+    protected static void LoseWithHeadAlone()
+    {
+        Steer(2.25f);
+        while (Snake.BodyParts.Count > 1)
+        {
+            UnityEngine.Object.Destroy(Snake.BodyParts[1].gameObject);
+            Snake.BodyParts.RemoveAt(1);
+        }
+        Assert.True(RunUntil(() => GameController.gameState == GameController.GAMESTATE.GAMEOVER));
+        Host.SetPointer(0, 0, false);
+    }
+
     /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
     protected static bool RunUntil(Func<bool> condition, float seconds = 20)
     {

@@ -7,18 +7,6 @@ using Xunit;
 
 public class PanelTests : GameTest
 {
-    static void LoseWithHeadAlone()
-    {
-        Steer(2.25f);
-        while (Snake.BodyParts.Count > 1)
-        {
-            Object.Destroy(Snake.BodyParts[1].gameObject);
-            Snake.BodyParts.RemoveAt(1);
-        }
-        Assert.True(RunUntil(() => GameController.gameState == GameController.GAMESTATE.GAMEOVER));
-        Host.SetPointer(0, 0, false);
-    }
-
     [Fact]
     public void PauseFreezesTheGameWithTheAdResumeGoesOnAndQuitGoesBackToTheMenu()
     {

@@ -64,13 +64,7 @@ public class PlayTests : GameTest
     public void AHitWithTheHeadAloneEndsTheGame()
     {
         Play();
-        Steer(2.25f);
-        while (Snake.BodyParts.Count > 1)
-        {
-            Object.Destroy(Snake.BodyParts[1].gameObject);
-            Snake.BodyParts.RemoveAt(1);
-        }
-        Assert.True(RunUntil(() => GameController.gameState == GameController.GAMESTATE.GAMEOVER));
+        LoseWithHeadAlone();
         Assert.False(Head.gameObject.activeSelf);
         Assert.Equal("", Snake.SnakeLength.text);
         Assert.Equal("Snake", Snake.SnakeLength.transform.parent.name);
