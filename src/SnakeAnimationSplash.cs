@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class SnakeAnimationSplash : MonoBehaviour
 {
+    void Start()
+    {
+        ChangeSnakeColor();
+    }
+
     public void ChangeSnakeColor()
     {
         GetComponent<SpriteRenderer>().sprite = ColorManager.instance.ColorModeColors[SnakeMovement.colorNo];

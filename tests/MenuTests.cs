@@ -44,6 +44,12 @@ public class MenuTests : GameTest
         Assert.Null(Find("CelebrationMode"));
         Assert.NotNull(Find("NumberMode"));
 
+        Click("Play");
+        Click("Pause");
+        Click("PauseQuit");
+        Host.Run(0.2f);
+        Assert.Equal("colour 5", Find("MenuSnake").GetComponent<SpriteRenderer>().sprite.name);
+
         Click("ColorMode");
         Assert.Equal(GameController.GAMEMODE.COLOR, GameController.gameMode);
         Assert.Equal(GameController.CELEBRATIONMODE.NO, GameController.celebrationMode);
