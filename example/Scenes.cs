@@ -187,9 +187,9 @@ public static class Scenes
         GameoverPanel over = gc.GameoverPanel.AddComponent<GameoverPanel>();
         over.CurrentScore = Make("CurrentScore", gc.GameoverPanel).AddComponent<Text>();
         over.HighScore = Make("BestScore", gc.GameoverPanel).AddComponent<Text>();
-        over.countdownText = Make("Countdown", gc.GameoverPanel).AddComponent<Text>();
         over.OneMoreLifePopup = Make("OneMoreLifePopup", gc.GameoverPanel);
         over.OneMoreLifePopup.AddComponent<Image>();
+        over.countdownText = Make("Countdown", over.OneMoreLifePopup).AddComponent<Text>();
         Button("Watch", over.OneMoreLifePopup, over.RewadedVideoSucess);
         over.OneMoreLifePopup.SetActive(false);
         over.videoNotAvailablePopup = Make("VideoNotAvailablePopup", gc.GameoverPanel);

@@ -133,6 +133,7 @@ public class PanelTests : GameTest
         // Once a run: the next game over offers no continue.
         LoseWithHeadAlone();
         Assert.Null(Find("OneMoreLifePopup"));
+        Assert.Null(Find("Countdown"));
     }
 
     [Fact]
