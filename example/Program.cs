@@ -54,13 +54,15 @@ public static class Program
         if (Host.quit) Console.WriteLine("The game quit.");
     }
 
-    /// <summary>What the screen shows: texts, buttons and the sprites in the camera's view.</summary>
+    /// <summary>What the screen shows: texts, UI images, buttons and the sprites in the camera's view.</summary>
     static void Show()
     {
         Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
         GameObject[] shown = Host.Objects.Where(go => go.activeInHierarchy).ToArray();
         foreach (Text text in shown.Select(go => go.GetComponent<Text>()).Where(t => t != null && t.text != ""))
             Console.WriteLine("  text " + text.name + ": " + text.text);
+        foreach (Image image in shown.Select(go => go.GetComponent<Image>()).Where(i => i != null && i.enabled && i.sprite != null))
+            Console.WriteLine("  image " + image.name + " [" + image.sprite.name + "]" + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
         Console.WriteLine("  buttons: " + string.Join(", ", shown.Where(go => go.GetComponent<Button>() != null).Select(go => go.name)));
         Camera cam = Camera.main;
         Vector3 low = cam.ViewportToWorldPoint(new Vector3(0, 0, 0)), high = cam.ViewportToWorldPoint(new Vector3(1, 1, 0));

@@ -72,9 +72,13 @@ public static class Scenes
         BoostBar boost = Make("BoostBar").AddComponent<BoostBar>();
         boost.BoostParent = Make("Boost", boost.gameObject);
         boost.barFill = Make("BarFill", boost.BoostParent).AddComponent<Image>();
+        boost.barFill.sprite = new Sprite("bar fill");
         boost.magnetIcon_normal = Make("MagnetIcon", boost.BoostParent);
+        boost.magnetIcon_normal.AddComponent<Image>().sprite = new Sprite("magnet icon");
         boost.magnetIcon_celebration = Make("FestiveMagnetIcon", boost.BoostParent);
+        boost.magnetIcon_celebration.AddComponent<Image>().sprite = new Sprite("festive magnet icon");
         boost.rocketIcon_normal = Make("RocketIcon", boost.BoostParent);
+        boost.rocketIcon_normal.AddComponent<Image>().sprite = new Sprite("rocket icon");
         boost.StopBar();
 
         GameObject body = Host.Prefab(Picture("Body", null, "body"));
