@@ -72,6 +72,7 @@ public class BlockSpawn : MonoBehaviour {
         for (int i = 0; i < 5; i++)
         {
             Transform currentBlock = blockParent.GetChild(i);
+            currentBlock.GetComponent<Blocks>().RestoreBlockToDefault();
             int num = 0;
             if (firstTimeDone)
             {
@@ -114,7 +115,6 @@ public class BlockSpawn : MonoBehaviour {
             if (num != 0)
             {
                 currentBlock.GetComponent<Blocks>().SetBlockColorAccordingToNumber(num);
-                currentBlock.GetComponent<Blocks>().RestoreBlockToDefault();
                 if(currentBlock.tag == "StarBlock")
                 {
                     SetStarOnBlock(currentBlock);

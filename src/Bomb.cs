@@ -66,9 +66,9 @@ public class Bomb : MonoBehaviour
 
         if (collider.tag == "Magnet")
         {
-            // A magnet near a short snake takes the bomb away; with 5 or more segments the magnet
+            // A magnet near a short snake takes the bomb away; with more than 5 segments the magnet
             // is removed instead.
-            if (SnakeMovement.instance.BodyParts.Count < 5)
+            if (SnakeMovement.instance.BodyParts.Count <= 5)
             {
 
                 GetComponent<Collider2D>().enabled = false;

@@ -73,6 +73,7 @@ public class GameoverPanel : Singleton<GameoverPanel>
             {
                 isCountdown = false;
                 OneMoreLifePopup.GetComponent<Image>().CrossFadeAlpha(0, .5f, true);
+                OneMoreLifePopup.SetActive(false);
                 countdownText.text = string.Empty;
 
                 if (isNewHighScore)

@@ -91,6 +91,31 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void AStarBlockPickedAsTheStarAgainKeepsAStar()
+    {
+        Play();
+        Game.invincibleNumber = 77;
+        for (int i = 0; i < 15; i++) Snake.AddBodyPart();
+        Assert.True(RunUntil(() => Row(20) != null));
+        Click("Pause");
+        Blocks star = Row(20).First(b => b.tag == "StarBlock");
+        // Only the star pick gives 77: rows are placed from the pool until this star block is picked again.
+        bool again = false;
+        for (int i = 0; i < 300 && !again; i++)
+        {
+            bool held = star.tag == "StarBlock";
+            star.numberIndex = 0;
+            Game._blockSpawn.PositionBlock();
+            again = held && star.numberIndex == 77;
+            Host.Step();
+        }
+        Assert.True(again);
+        Assert.Equal("StarBlock", star.tag);
+        Assert.Equal(2, star.transform.childCount);
+        Assert.Equal("star", star.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
     public void AColourRowHoldsTheHeadsColourAMissCostsASegmentAndAMatchBreaksTheBlock()
     {
         ToMenu();
