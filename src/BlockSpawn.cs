@@ -25,11 +25,11 @@ public class BlockSpawn : MonoBehaviour {
         {
             if (GameController.celebrationMode == GameController.CELEBRATIONMODE.NO)
             {
-                objects[i] = (GameObject)Instantiate(blockPrefab, GameController.instance.poolPosition, Quaternion.identity);
+                objects[i] = Instantiate(blockPrefab, GameController.instance.poolPosition, Quaternion.identity);
             }
             else
             {
-                objects[i] = (GameObject)Instantiate(celebrationBlockPrefab, GameController.instance.poolPosition, Quaternion.identity);
+                objects[i] = Instantiate(celebrationBlockPrefab, GameController.instance.poolPosition, Quaternion.identity);
             }
             objects[i].transform.SetParent(transform);
             objects[i].transform.localScale = Vector3.one;

@@ -43,7 +43,7 @@ public class BombSpawn : MonoBehaviour
         for (int i = 0; i < poolSize; i++)
         {
 
-            bombs[i] = Instantiate(bombPrefab, GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+            bombs[i] = Instantiate(bombPrefab, GameController.instance.poolPosition, Quaternion.identity);
             bombs[i].transform.parent = transform;
             bombs[i].transform.localScale = Vector3.one;
         }

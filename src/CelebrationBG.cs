@@ -26,11 +26,11 @@ public class CelebrationBG : MonoBehaviour
         {
             if (i >= 0 && i <= 4)
             {
-                webs[i] = Instantiate(prefabs[i], GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+                webs[i] = Instantiate(prefabs[i], GameController.instance.poolPosition, Quaternion.identity);
             }
             else
             {
-                webs[i] = Instantiate(prefabs[i - 5], GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+                webs[i] = Instantiate(prefabs[i - 5], GameController.instance.poolPosition, Quaternion.identity);
             }
 
             webs[i].transform.parent = transform;

@@ -33,11 +33,11 @@ public class FoodSpawn : MonoBehaviour
         {
             if (GameController.celebrationMode == GameController.CELEBRATIONMODE.NO)
             {
-                food[i] = Instantiate(FoodPrefab, GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+                food[i] = Instantiate(FoodPrefab, GameController.instance.poolPosition, Quaternion.identity);
             }
             else
             {
-                food[i] = Instantiate(celebrationFoodPrefab, GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+                food[i] = Instantiate(celebrationFoodPrefab, GameController.instance.poolPosition, Quaternion.identity);
             }
             food[i].transform.parent = transform;
             food[i].transform.localScale = Vector3.one;

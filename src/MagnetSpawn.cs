@@ -34,7 +34,7 @@ public class MagnetSpawn : MonoBehaviour
         boosters = new GameObject[poolSize];
         for (int i = 0; i < poolSize; i++)
         {
-			boosters[i] = Instantiate (bombPrefab, GameController.instance.poolPosition, Quaternion.identity) as GameObject;
+			boosters[i] = Instantiate (bombPrefab, GameController.instance.poolPosition, Quaternion.identity);
             boosters[i].transform.parent = transform;   
             boosters[i].transform.localScale = Vector3.one;
         }

@@ -35,12 +35,12 @@ public class SimpleBlock : MonoBehaviour
         {
             if (GameController.celebrationMode == GameController.CELEBRATIONMODE.NO)
             {
-                simpleBoxes[i] = (GameObject)Instantiate(simpleBlock, GameController.instance.poolPosition, Quaternion.identity);
+                simpleBoxes[i] = Instantiate(simpleBlock, GameController.instance.poolPosition, Quaternion.identity);
 
             }
             else
             {
-                simpleBoxes[i] = (GameObject)Instantiate(simpleCelebrationBlock, GameController.instance.poolPosition, Quaternion.identity);
+                simpleBoxes[i] = Instantiate(simpleCelebrationBlock, GameController.instance.poolPosition, Quaternion.identity);
             }
             simpleBoxes[i].transform.parent = this.transform;
             simpleBoxes[i].transform.localScale = Vector3.one;
