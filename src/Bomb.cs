@@ -14,12 +14,11 @@ public class Bomb : MonoBehaviour
             if (!SnakeMovement.instance.isInvincible && !SnakeMovement.instance.rocketMode)
             {
                 SnakeMovement.instance.PlayBombParticle();
-                int snakeLength1 = SnakeMovement.instance.BodyParts.Count;
-                SoundController._SC.PlayBomb();
                 int snakeLength = SnakeMovement.instance.BodyParts.Count;
+                SoundController._SC.PlayBomb();
                 // A bomb takes 5 segments; with 5 or fewer in all the game ends instead of leaving
                 // a snake with no head.
-                if (snakeLength1 > 5)
+                if (snakeLength > 5)
                 {
                     for (int i = 0; i < 5; i++)
                     {
@@ -50,7 +49,7 @@ public class Bomb : MonoBehaviour
                 else
                 {
                     GameController.instance.GameOver();
-                    for (int i = 0; i < snakeLength1; i++)
+                    for (int i = 0; i < snakeLength; i++)
                     {
                         SnakeMovement.instance.BodyParts[i].gameObject.SetActive(false);
                     }

@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class MyUtils : MonoBehaviour {
 
-	public MyUtils()
-	{
-	}
-
     public static void SetInt(string key, int value)
     {
         PlayerPrefs.SetInt(key, value);

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    protected Singleton()
-    {
-    }
-
     private static T instance;
     
     /// <summary>
