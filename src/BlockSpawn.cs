@@ -158,10 +158,10 @@ public class BlockSpawn : MonoBehaviour {
     
     public void SetStarOnBlock(Transform starBlock)
     {
-        GameObject k = Instantiate(starPrefab);
-        k.transform.SetParent(starBlock);
-        k.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
-        k.transform.localPosition = new Vector3(0, -0.15f, 0);
+        GameObject star = Instantiate(starPrefab);
+        star.transform.SetParent(starBlock);
+        star.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+        star.transform.localPosition = new Vector3(0, -0.15f, 0);
         // The count label moves up to make room for the star.
         starBlock.GetComponent<Blocks>().blockCount.transform.localPosition = new Vector3(0, 0.27f, -1);
     }

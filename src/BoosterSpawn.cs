@@ -8,7 +8,7 @@ public class BoosterSpawn : MonoBehaviour
     bool canSpawn;
     private float minSpread;
     private float maxSpread;
-    private bool canBomb;
+    private bool canBoost;
     int poolSize = 3;
     float[] spawnXPositions = new float[] { -2.2F, -1.09F, 0, 1.09F, 2.2F };
     /// <summary>
@@ -33,7 +33,7 @@ public class BoosterSpawn : MonoBehaviour
         SetPosition();
         SetPosition();
         SetPosition();
-        canBomb = true;
+        canBoost = true;
     }
     void Update()
     {
@@ -43,7 +43,7 @@ public class BoosterSpawn : MonoBehaviour
             // do not move up.
             if (SnakeMovement.instance.BodyParts[0].localPosition.y > maxSpread - 20)
             {
-                if (canBomb && !SnakeMovement.instance.rocketMode)
+                if (canBoost && !SnakeMovement.instance.rocketMode)
                 {
                     SetPosition();
                 }
@@ -53,8 +53,8 @@ public class BoosterSpawn : MonoBehaviour
     }
     void SetPosition()
     {
-        int noOfBombs = UnityEngine.Random.Range(minSpawn, maxSpawn);
-        for (int i = 0; i < noOfBombs; i++)
+        int noOfBoosters = UnityEngine.Random.Range(minSpawn, maxSpawn);
+        for (int i = 0; i < noOfBoosters; i++)
         {
 
             float randX = spawnXPositions[UnityEngine.Random.Range(0, spawnXPositions.Length)];

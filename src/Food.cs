@@ -84,13 +84,13 @@ public class Food : MonoBehaviour
     void Follow()
     {
         Vector3 headPosition = SnakeMovement.instance.BodyParts[0].localPosition;
-        Vector3 headPosition1 = transform.localPosition;
+        Vector3 foodPosition = transform.localPosition;
 
         // Each frame the food closes 30% of the gap to the head.
-        headPosition1.x = Mathf.Lerp(headPosition1.x, headPosition.x, 0.3f);
-        headPosition1.y = Mathf.Lerp(headPosition1.y, headPosition.y, 0.3f);
+        foodPosition.x = Mathf.Lerp(foodPosition.x, headPosition.x, 0.3f);
+        foodPosition.y = Mathf.Lerp(foodPosition.y, headPosition.y, 0.3f);
 
-        transform.localPosition = headPosition1;
+        transform.localPosition = foodPosition;
 
     }
     /// <summary>

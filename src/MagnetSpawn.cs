@@ -10,7 +10,7 @@ public class MagnetSpawn : MonoBehaviour
 
     public GameObject bombPrefab;
 
-	GameObject[] boosters;
+	GameObject[] magnets;
     public int poolSize = 3;
 
     public float maxSpread = 10;
@@ -19,7 +19,7 @@ public class MagnetSpawn : MonoBehaviour
     public int minSpawn;
     public int maxSpawn;
 
-    int boosterNo = 0;
+    int magnetNo = 0;
 
     void StartMagnetSpawn()
     {        
@@ -31,12 +31,12 @@ public class MagnetSpawn : MonoBehaviour
         minSpread = GameController.instance.spawnMinY;
         maxSpread = minSpread + 10;
 
-        boosters = new GameObject[poolSize];
+        magnets = new GameObject[poolSize];
         for (int i = 0; i < poolSize; i++)
         {
-			boosters[i] = Instantiate (bombPrefab, GameController.instance.poolPosition, Quaternion.identity);
-            boosters[i].transform.parent = transform;   
-            boosters[i].transform.localScale = Vector3.one;
+			magnets[i] = Instantiate (bombPrefab, GameController.instance.poolPosition, Quaternion.identity);
+            magnets[i].transform.parent = transform;   
+            magnets[i].transform.localScale = Vector3.one;
         }
         // Three calls fill three bands. For example, spawnMinY 0 gives 0-10, 10-20 and 20-30, with
         // 30-40 next.
@@ -65,8 +65,8 @@ public class MagnetSpawn : MonoBehaviour
         {
             // The integer Random.Range excludes its upper bound, so the count is minSpawn to
             // maxSpawn - 1.
-            int bombNo = Random.Range(minSpawn, maxSpawn);
-            for (int i = 0; i < bombNo; i++)
+            int noOfMagnets = Random.Range(minSpawn, maxSpawn);
+            for (int i = 0; i < noOfMagnets; i++)
             {
                 float xPos = spawnXPositions[Random.Range(0, spawnXPositions.Length)];
                 // Whole-unit y values inside the band, keeping 1 unit from each edge. The exact
@@ -81,13 +81,13 @@ public class MagnetSpawn : MonoBehaviour
                 // Setting position
                 Vector3 tempPos = new Vector3(xPos, yPos, 0);
 
-                boosters[boosterNo].GetComponent<SpriteRenderer>().enabled = true;
-                boosters[boosterNo].GetComponent<Collider2D>().enabled = true;
-                boosters[boosterNo].transform.localPosition = tempPos;
+                magnets[magnetNo].GetComponent<SpriteRenderer>().enabled = true;
+                magnets[magnetNo].GetComponent<Collider2D>().enabled = true;
+                magnets[magnetNo].transform.localPosition = tempPos;
                 // The pool is reused round robin. Placing more than poolSize moves magnets placed
                 // earlier.
-                boosterNo++;
-                if (boosterNo >= poolSize) boosterNo = 0;
+                magnetNo++;
+                if (magnetNo >= poolSize) magnetNo = 0;
             }
         }   
 
